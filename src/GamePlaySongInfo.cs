@@ -73,7 +73,7 @@ public class GamePlaySongInfo : MonoBehaviour {
 			
 			if(ScoreCounter.instance.score > oldRecord)
 			{
-				if(gameMode == GameConfig.GameMode.HEAD_TO_HEAD)
+				if(gameMode == GameConfig.GameMode.SINGLE)
 					storeNewRecord(difficultySelected, ScoreCounter.instance.score);
 				isNewRecord = true;
 			}

@@ -37,7 +37,7 @@ public class NoteAlias : MonoBehaviour
 		int rotatingFrames, 
 		int totalFrames, 
 		Vector3 scaleFactor,
-		bool needFadeAway,
+		bool needFadeAway = false,
 		float degreePerFrameAtHold= 0 )
 	{
 		// Any other note type keeps the current sprite and the previous colour.

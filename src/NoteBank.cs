@@ -45,13 +45,13 @@ public class NoteBank : MonoBehaviour {
 		fs.Close();
 
 		switch (GamePlaySongInfo.Instance.difficultySelected) {
-		case (int)GameConfig.DifficultyLevel.EASY:
+		case (int)GameConfig.Difficulty.EASY:
 			noteTable = noteTablePack.easyNoteTable;
 		break;
-		case (int)GameConfig.DifficultyLevel.NORMAL:
+		case (int)GameConfig.Difficulty.NORMAL:
 			noteTable = noteTablePack.normalNoteTable;
 		break;
-		case (int)GameConfig.DifficultyLevel.HARDCORE:
+		case (int)GameConfig.Difficulty.HARD:
 			noteTable = noteTablePack.hardNoteTable;
 		break;
 		}
@@ -69,15 +69,15 @@ public class NoteBank : MonoBehaviour {
 		updateNote();
 
 		switch (GamePlaySongInfo.Instance.difficultySelected) {
-			case (int)GameConfig.DifficultyLevel.EASY:
+			case (int)GameConfig.Difficulty.EASY:
 				levelGUI.color = GameConfig.colorEasy;
 				levelGUI.text = GamePlaySongInfo.Instance.songInfo.songProfile.easyLevel.ToString();
 				break;
-			case (int)GameConfig.DifficultyLevel.NORMAL:
+			case (int)GameConfig.Difficulty.NORMAL:
 				levelGUI.color = GameConfig.colorNormal;
 				levelGUI.text = GamePlaySongInfo.Instance.songInfo.songProfile.normalLevel.ToString();
 				break;
-			case (int)GameConfig.DifficultyLevel.HARDCORE:
+			case (int)GameConfig.Difficulty.HARD:
 				levelGUI.color = GameConfig.colorHard;
 				levelGUI.text = GamePlaySongInfo.Instance.songInfo.songProfile.hardLevel.ToString();
 				break;

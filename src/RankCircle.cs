@@ -36,7 +36,7 @@ public class RankCircle : MonoBehaviour
     {
         if(player_ID == 1)
         {
-            switch (GamePlaySongInfo.Instance.difficultySelected)
+            switch ((GameConfig.Difficulty)GamePlaySongInfo.Instance.difficultySelected)
             {
                 case GameConfig.Difficulty.EASY:
                     // The float cast avoids integer division, so 850000 out of 1000000 gives 0.85,
@@ -55,7 +55,7 @@ public class RankCircle : MonoBehaviour
         }//if
         else if(player_ID == 2)
         {
-            switch (GamePlaySongInfo.Instance.difficultySelected)
+            switch ((GameConfig.Difficulty)GamePlaySongInfo.Instance.difficultySelected)
             {
                 case GameConfig.Difficulty.EASY:
                     userScorePercent = (float)ScoreCounter.instance.score_P2 / GamePlaySongInfo.Instance.songInfo.songProfile.easyMaxScore;
