@@ -34,6 +34,12 @@ public static class Program
 		Engine.log = output;
 		Scenes.register(output);
 		Engine.Start(scene);
+		execute(input, output);
+	}
+
+	// Runs the commands on the game as it stands.
+	public static void execute(TextReader input, TextWriter output)
+	{
 		string line;
 		while (!Engine.quit && (line = input.ReadLine()) != null)
 		{
