@@ -346,6 +346,7 @@ public static class Scenes
 		EnergyBar energy = shown("EnergyBar" + player, x, -4.2f).AddComponent<EnergyBar>();
 		circle(energy.gameObject, 0.6f, TouchingEvent.noteLayer);
 		energy.statusImages = arts("EnergyCharging", "EnergyFull", "EnergyLaunched");
+		energy.GetComponent<SpriteRenderer>().sprite = energy.statusImages[0];
 		energy.progressBar = progress;
 		energy.launchText = launchText;
 		energy.mischiefChooser = chooser;
