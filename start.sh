@@ -6,7 +6,8 @@
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 build="$here/build"
-dotnet build "$here/start" -c Release -o "$build/bin" -nologo > "$build.log" 2>&1 || { cat "$build.log"; exit 1; }
+mkdir -p "$build"
+dotnet build "$here/start" -c Release -o "$build/bin" -nologo > "$build/build.log" 2>&1 || { cat "$build/build.log"; exit 1; }
 package="$build/package"
 if [ ! -f "$package/Songs/Glorious/Glorious.nt" ]; then
 	mkdir -p "$package"
