@@ -196,16 +196,13 @@ public class JobTests
 		Assert.True(Find("MischiefChooser").activeSelf);
 		while (Find("MischiefChooser").activeSelf) Engine.Frame();
 
-		GameObject mine = null, theirs = null;
-		while (theirs == null)
-		{
-			Engine.Frame();
-			mine = Engine.Objects.FirstOrDefault(o => o.name == "NoteAlias(Clone)" && o.transform.position.x < 0f);
-			theirs = Engine.Objects.FirstOrDefault(o => o.name == "NoteAlias(Clone)" && o.transform.position.x > 0f);
-		}
+		UntilWake("TapPointP2_4");
+		GameObject mine = Engine.Objects.Last(o => o.name == "NoteAlias(Clone)" && o.transform.position == Find("TapPoint_4").transform.position);
+		GameObject theirs = Engine.Objects.Last(o => o.name == "NoteAlias(Clone)" && o.transform.position == Find("TapPointP2_4").transform.position);
+		bool mineShown = mine.activeSelf, theirsShown = theirs.activeSelf;
 		Frames(46);
-		Assert.True(mine.activeSelf && mine.GetComponent<SpriteRenderer>().material.color.a >= 1f);
-		Assert.True(!theirs.activeSelf || theirs.GetComponent<SpriteRenderer>().material.color.a < 0.1f);
+		Assert.True(mineShown && mine.GetComponent<SpriteRenderer>().material.color.a >= 1f);
+		Assert.True(!theirsShown || theirs.GetComponent<SpriteRenderer>().material.color.a < 0.1f);
 
 		for (int i = 0; i < 1200 && SpriteOf("EnergyBar") != "EnergyCharging"; i++) Engine.Frame();
 		Assert.Equal("EnergyCharging", SpriteOf("EnergyBar"));
