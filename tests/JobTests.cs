@@ -8,6 +8,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,7 +20,7 @@ public class JobTests
 	[Fact]
 	public void SplashFadesTheLogoInAndOutThenLoadsDownload()
 	{
-		NewData(false);
+		NewData();
 		Run("Company", "wait 0.8");
 		Assert.True(Get<SpriteRenderer>("CompanyLogo").material.color.a >= 1f);
 		Do("wait 1.2");
@@ -256,6 +258,7 @@ public class JobTests
 			Assert.Contains(seen, shown);
 		Assert.DoesNotContain("NewRecord", shown);
 		Assert.Contains("scene BattleMode", Do("click -4 -4.3\nwait 0.6"));
+		Assert.Contains("MissCountR (3.50, -1.00) \"156\"", Do("wait 137\nshow"));
 	}
 
 	[Fact]
@@ -291,8 +294,7 @@ public class JobTests
 		Assert.Equal(1, SongBank.songBank.getNumOfSong());
 		SongProfile profile = SongBank.songBank.getSong(0).songProfile;
 		Assert.Equal(("Glorious", "SilverP", 140f, 131, 156, 200020), (profile.songName, profile.artist, profile.songBPM, profile.duration, profile.easyFullCombo, profile.easyMaxScore));
-		Assert.Equal("D44DD1BE69B3EFB1B81CD82F1E2A4A9C".Length, profile.hashCode.Length);
-		Assert.Equal(MD5HashCodeGtr.getMD5HashCode("Glorious"), profile.hashCode);
+		Assert.Equal(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("Glorious"))), profile.hashCode);
 		using (FileStream fs = File.OpenRead(Path.Combine(Data, "Songs", "Glorious", "Glorious.nt")))
 		{
 			NoteTable table = (NoteTable)new BinaryFormatter().Deserialize(fs);
@@ -300,7 +302,10 @@ public class JobTests
 			Assert.Equal(GameConfig.NoteTypes.HOLD, table.easyNoteTable[0].which);
 			Assert.Equal(2, table.normalNoteTable.Length);
 		}
-		using (FileStream fs = File.OpenRead(Path.Combine(Data, "Data", MD5HashCodeGtr.getMD5HashCode("Pray"))))
-			Assert.Equal(20, ((SongRecord)new BinaryFormatter().Deserialize(fs)).uerNormalMaxScore);
+		using (FileStream fs = File.OpenRead(Path.Combine(Data, "Data", Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("Pray"))))))
+		{
+			SongRecord record = (SongRecord)new BinaryFormatter().Deserialize(fs);
+			Assert.Equal((10, 20, 30), (record.userEasyMaxScore, record.uerNormalMaxScore, record.userHardMaxScore));
+		}
 	}
 }
