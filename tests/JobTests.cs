@@ -127,7 +127,7 @@ public class JobTests
 		NewData();
 		Run("Title", "click 2.5 -3\nwait 1\nclick 0 0\nwait 1\nclick 3 -2.5\nwait 0.1");
 		Assert.True(Find("HardBox").transform.localScale.x > 1f);
-		Assert.Contains("scene BattleMode", Do("wait 1"));
+		Assert.Contains("scene BattleMode", Do("wait 1.5"));
 		GamePlaySongInfo info = GamePlaySongInfo.Instance;
 		Assert.Equal("Glorious", info.songInfo.songProfile.songName);
 		Assert.Equal(2, info.difficultySelected);

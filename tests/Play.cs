@@ -87,7 +87,8 @@ static class Play
 	public static void StartPlay(bool battle = false, string difficultyBox = "-3 -2.5")
 	{
 		Run("Title", (battle ? "click 2.5 -3" : "click -2.5 -3") + "\nwait 1\nclick 0 0\nwait 2\nclick " + difficultyBox + "\nwait 1");
-		while (Application.loadedLevelName == "SongSelection" || Time.timeScale == 0f) Engine.Frame();
+		while (Application.loadedLevelName == "SongSelection") Engine.Frame();
+		do Engine.Frame(); while (Time.timeScale == 0f);
 	}
 
 	public static GameObject Find(string name)

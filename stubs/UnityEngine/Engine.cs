@@ -65,13 +65,15 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.realtime += frameTime;
-			Time.deltaTime = frameTime * Time.timeScale;
-			Time.gameTime += Time.deltaTime;
+			Time.frameDeltaTime = frameTime * Time.timeScale;
+			Time.gameTime += Time.frameDeltaTime;
+			Time.inFixedUpdate = true;
 			while (Time.fixedDeltaTime > 0f && Time.fixedTime + Time.fixedDeltaTime <= Time.gameTime + 1e-7)
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				CallAll("FixedUpdate");
 			}
+			Time.inFixedUpdate = false;
 			CallAll("Update");
 			foreach (Routine r in routines.ToArray())
 			{
@@ -282,7 +284,10 @@ namespace UnityEngine
 		internal static double gameTime, fixedTime, realtime, levelLoadTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float deltaTime { get; internal set; }
+		internal static float frameDeltaTime;
+		internal static bool inFixedUpdate;
+		// In FixedUpdate, the fixed step, as in Unity.
+		public static float deltaTime { get { return inFixedUpdate ? fixedDeltaTime : frameDeltaTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(gameTime - levelLoadTime); } }
 		public static float realtimeSinceStartup { get { return (float)realtime; } }
 
