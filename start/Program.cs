@@ -52,8 +52,7 @@ public static class Program
 					break;
 				case "click":
 					press(number(word[1]), number(word[2]));
-					setPointer(false, pointer);
-					frames(0f);
+					release();
 					break;
 				case "press":
 					press(number(word[1]), number(word[2]));
@@ -68,8 +67,7 @@ public static class Program
 					}
 					break;
 				case "release":
-					setPointer(false, pointer);
-					frames(0f);
+					release();
 					break;
 				case "key":
 					KeyCode key = Enum.Parse<KeyCode>(word[1]);
@@ -102,6 +100,12 @@ public static class Program
 	static void press(float x, float y)
 	{
 		setPointer(true, new Vector3(x, y, 0f));
+		frames(0f);
+	}
+
+	static void release()
+	{
+		setPointer(false, pointer);
 		frames(0f);
 	}
 

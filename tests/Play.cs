@@ -138,6 +138,18 @@ static class Play
 		throw new Exception("no note woke at " + tapPoint);
 	}
 
+	// Runs frames until a slide has spun in and starts moving (its collider turns on).
+	public static GameObject UntilSlideMoves()
+	{
+		GameObject slide = null;
+		while (slide == null || !slide.GetComponent<Collider2D>().enabled)
+		{
+			Engine.Frame();
+			slide = Find("Slide(Clone)");
+		}
+		return slide;
+	}
+
 	static IEnumerable<GameObject> Aliases()
 	{
 		return Engine.Objects.Where(o => o.name == "NoteAlias(Clone)");

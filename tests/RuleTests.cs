@@ -58,12 +58,7 @@ public class GameplayRuleTests
 		StartPlay();
 		for (int touchedFrames = 1000; touchedFrames > 0; touchedFrames -= 997)
 		{
-			GameObject slide = null;
-			while (slide == null || !slide.GetComponent<Collider2D>().enabled)
-			{
-				Engine.Frame();
-				slide = Find("Slide(Clone)");
-			}
+			GameObject slide = UntilSlideMoves();
 			for (int i = 0; i < touchedFrames && slide; i++) Mouse(true, slide.transform.position);
 			Mouse(false, Vector3.zero);
 			Frames(60);
@@ -101,12 +96,7 @@ public class GameplayRuleTests
 		Vector3 at = Find("TapPoint_4").transform.position;
 		for (int i = 0; i < 13; i++) Mouse(true, at);
 		Mouse(false, at);
-		GameObject slide = null;
-		while (slide == null || !slide.GetComponent<Collider2D>().enabled)
-		{
-			Engine.Frame();
-			slide = Find("Slide(Clone)");
-		}
+		GameObject slide = UntilSlideMoves();
 		while (slide) Mouse(true, slide.transform.position);
 		Mouse(false, Vector3.zero);
 		Assert.Equal(100000, ScoreCounter.instance.score);
