@@ -10,12 +10,13 @@ public class GameSetting : MonoBehaviour
 {
     //defend accidental instantiaiton
     public static GameSetting Instance = null;
-    private string filePath = Application.persistentDataPath + "/setting.properties";
+    private string filePath;
 
     public SettingProperties properties;
 
     void Awake ()
     {
+        filePath = Application.persistentDataPath + "/setting.properties";
         if(Instance == null)
         {
             Instance = this;

@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static bool building;
+		internal static bool constructing;
 		static readonly List<string> sceneNames = new List<string>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<Object> destroyQueue = new List<Object>();
@@ -303,11 +304,13 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		// The game's data folder: $PERSISTENT_DATA_PATH, else ~/.rhythm-game.
+		// The game's data folder: $PERSISTENT_DATA_PATH, else ~/.rhythm-game. As in Unity, a component's
+		// constructor or field initializer may not read it.
 		public static string persistentDataPath
 		{
 			get
 			{
+				if (Engine.constructing) throw new InvalidOperationException("get_persistentDataPath is not allowed to be called from a MonoBehaviour constructor.");
 				string path = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 				if (string.IsNullOrEmpty(path))
 					path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".rhythm-game");

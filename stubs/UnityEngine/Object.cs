@@ -147,7 +147,10 @@ namespace UnityEngine
 
 		internal Component AddComponent(Type type, bool wake)
 		{
-			Component c = (Component)Activator.CreateInstance(type);
+			Engine.constructing = true;
+			Component c;
+			try { c = (Component)Activator.CreateInstance(type); }
+			finally { Engine.constructing = false; }
 			c.gameObject = this;
 			components.Add(c);
 			MonoBehaviour b = c as MonoBehaviour;
