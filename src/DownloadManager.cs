@@ -29,8 +29,17 @@ public class DownloadManager : MonoBehaviour {
 		statusText.text = "Checking Files...";
 		progressBar.fillAmount = 0;
 
-		string file_names = downloader.checkingFiles();
-		files = file_names.Split(delimiter);
+		string file_names;
+		try
+		{
+			file_names = downloader.checkingFiles();
+		}
+		catch
+		{
+			Directory.Delete(Application.persistentDataPath + "/Songs", true);
+			throw;
+		}
+		files = file_names.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 		StartCoroutine("downloadAllFiles");
 	}
@@ -63,7 +72,15 @@ public class DownloadManager : MonoBehaviour {
 
 			statusText.text = "Downloading... " + (i+1) + "/" + files.Length + " ( " + files[i] + " )";
 
-			downloader.downloadFiles(files[i].TrimEnd('\r', '\n'));
+			try
+			{
+				downloader.downloadFiles(files[i].TrimEnd('\r', '\n'));
+			}
+			catch
+			{
+				Directory.Delete(Application.persistentDataPath + "/Songs", true);
+				throw;
+			}
 		}
 
 		progressBar.fillAmount = 1;

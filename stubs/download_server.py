@@ -2,10 +2,10 @@
 """Stand-in for the song download server that Downloader names.
 
 Serves one folder on 127.0.0.1. The list address (a path ending in /FileURL.txt) answers with the
-folder's files, one relative path a line, forward slashes, no trailing newline; a resource address
-(a path holding /Resource/) answers with the file under the path that follows; anything else is
-404. The folder is read at each request. The game reaches it as a web proxy (http_proxy), so
-request lines may carry the whole address.
+folder's files, one relative path a line, forward slashes, each line ending in a newline; a
+resource address (a path holding /Resource/) answers with the file under the path that follows;
+anything else is 404. The folder is read at each request. The game reaches it as a web proxy
+(http_proxy), so request lines may carry the whole address.
 
 Usage: download_server.py FOLDER [PORT]   (port 0 picks a free one; the port is printed first)
 """
@@ -23,7 +23,7 @@ class Handler(http.server.BaseHTTPRequestHandler):
             names = []
             for top, _, files in os.walk(root):
                 names += [os.path.relpath(os.path.join(top, f), root).replace(os.sep, "/") for f in files]
-            return self.answer("\n".join(sorted(names)).encode())
+            return self.answer("".join(n + "\n" for n in sorted(names)).encode())
         if "/Resource/" in path:
             file = os.path.realpath(os.path.join(root, path.split("/Resource/", 1)[1]))
             if file.startswith(root + os.sep) and os.path.isfile(file):

@@ -40,6 +40,11 @@ public class JobTests
 		{
 			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.StandardOutput.ReadLine());
 			Run("Download", "wait 1.5");
+			Directory.Move(Path.Combine(package, "Songs"), package + "-away");
+			Assert.Contains("Exception", Do("wait 1"));
+			Assert.False(Directory.Exists(Path.Combine(Data, "Songs")));
+			Directory.Move(package + "-away", Path.Combine(package, "Songs"));
+			Run("Download", "wait 1.5");
 			Assert.Equal("Downloading... 1/4 ( Glorious/Glorious.info )", Get<Text>("StatusText").text);
 			Assert.Equal(0.25f, Get<Image>("ProgressBar").fillAmount);
 			Do("wait 3.5");
