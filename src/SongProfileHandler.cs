@@ -75,6 +75,7 @@ public class SongProfileHandler : MonoBehaviour {
 			{
 				previewPastTime = 0f;
 				musicPlayer.Stop();
+				musicPlayer.time = songInfo.songProfile.previewStartTime;
 				musicPlayer.Play();
 				musicFadeIn = true;
 			}

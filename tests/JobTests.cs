@@ -118,6 +118,9 @@ public class JobTests
 		Assert.Equal("Glorious", music.clip.name);
 		Assert.Equal(42f, music.time);
 		Assert.True(music.isPlaying && music.volume == 1f);
+		Do("wait 16");
+		Assert.Equal(42f, music.time);
+		Assert.True(music.isPlaying);
 
 		shown = Do("click -7.8 4.5\nwait 1\nshow");
 		Assert.Contains("ListBox3 (-0.44, 0.00) [ListBoxR] collider", shown);
