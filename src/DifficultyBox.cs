@@ -109,7 +109,7 @@ public class DifficultyBox : MonoBehaviour {
 		
 		movingFrames--;
 		
-		if(movingFrames==0)
+		if(movingFrames==0 && !waitForEndScene)
 		{
 			collider2D.enabled = true;
 		}
@@ -129,6 +129,7 @@ public class DifficultyBox : MonoBehaviour {
 	void OnClicked()
 	{
 		SoundEffects.Instance.playSoundEffect(SoundEffects.SOUND_EFFECTS.YES_SELECT);
+		collider2D.enabled = false;
 		move(GameConfig.MOVE_STATE.PUMP);
 	}
 }

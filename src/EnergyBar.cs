@@ -38,6 +38,8 @@ public class EnergyBar : MonoBehaviour
 
         waitForLaunch = false;
         launching = false;
+        circleCollider.enabled = false;
+		launchText.gameObject.SetActive(false);
     }
 
     public void addValue(Grader.gradeLevel level)

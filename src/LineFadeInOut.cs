@@ -37,7 +37,7 @@ public class LineFadeInOut : MonoBehaviour {
 		delayingFrames--;
 		if(delayingFrames > 0) return;
 
-		if(lineImage.fillAmount == 1.0f) return;
+		if(move_state == GameConfig.MOVE_STATE.FADE_IN && lineImage.fillAmount == 1.0f) return;
 
 		switch(move_state)
 		{

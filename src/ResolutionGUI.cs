@@ -4,7 +4,7 @@ public class ResolutionGUI : MonoBehaviour {
 
     public GUIText resolutionText;
     void Start () {
-	    resolutionText.text = Screen.currentResolution.height + " x " + Screen.currentResolution.width;
+	    resolutionText.text = Screen.currentResolution.width + " x " + Screen.currentResolution.height;
 	}
 	
 }

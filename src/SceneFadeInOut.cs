@@ -50,6 +50,7 @@ public class SceneFadeInOut : MonoBehaviour
 			if(needToSleep == true)
 			{
 				gameObject.SetActive(false);
+				return;
 			}
 			else
 				return;

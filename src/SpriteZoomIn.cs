@@ -33,6 +33,8 @@ public class SpriteZoomIn : MonoBehaviour {
 
 		spriteRenderer.transform.localScale += originalScale - spriteRenderer.transform.localScale;
 		spriteRenderer.transform.localScale += zoomInFactor * zoomInFrames;
+		color.a = 0;
+		spriteRenderer.material.color = color;
 
 		index = 0;
 	}

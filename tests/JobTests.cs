@@ -71,7 +71,7 @@ public class JobTests
 		NewData();
 		string shown = Run("Title", "wait 0.4\nshow");
 		Assert.Contains("ClickedHintAlias(Clone)", shown);
-		Assert.Contains("Resolution (7.00, -4.70) \"720 x 1280\"", shown);
+		Assert.Contains("Resolution (7.00, -4.70) \"1280 x 720\"", shown);
 		Assert.DoesNotContain("ClickedHintAlias(Clone)", Do("wait 0.6\nshow"));
 		Assert.Contains("ClickedHintAlias(Clone)", Do("wait 1.2\nshow"));
 
