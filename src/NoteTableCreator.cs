@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 public static class NoteTableCreator
 {
-    private static GameConfig.NoteTypes CLICK;
+    private static GameConfig.NoteTypes CLICK = GameConfig.NoteTypes.CLICK;
     private static GameConfig.NoteTypes HOLD  = GameConfig.NoteTypes.HOLD;
     private static GameConfig.NoteTypes SLIDE = GameConfig.NoteTypes.SLIDE;
 
