@@ -28,8 +28,7 @@ public class SongBank : MonoBehaviour {
 	void initializeSongBank(){
 		/*check Songs folder and find folders, each of them should contain .info and .song file. When found, create new SongInformation and initialize it. */
 		ArrayList songLists = new ArrayList();
-		string[] subDirs = null;
-		subDirs = Directory.GetDirectories(Application.persistentDataPath+"/Songs");
+		string[] subDirs = Directory.GetDirectories(Application.persistentDataPath+"/Songs");
 		foreach(string dir in subDirs)
 		{
 			//Each subDir correspond to a song package containing .info and .song files.
@@ -79,16 +78,16 @@ public class SongBank : MonoBehaviour {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		DirectoryInfo dataDirInfo = new DirectoryInfo(Application.persistentDataPath + "/Data");
-		FileInfo[] musicNote = dataDirInfo.GetFiles();
+		FileInfo[] recordFiles = dataDirInfo.GetFiles();
 		
 		bool isRecBankExist = false;
 		string recordFilePath = string.Empty;
-		foreach(FileInfo musicNoteInformation in musicNote)
+		foreach(FileInfo recordFile in recordFiles)
 		{
-			if(string.Compare(songInfo.songProfile.hashCode, Path.GetFileNameWithoutExtension(musicNoteInformation.FullName))==0)
+			if(string.Compare(songInfo.songProfile.hashCode, Path.GetFileNameWithoutExtension(recordFile.FullName))==0)
 			{
 				isRecBankExist = true;
-				recordFilePath = musicNoteInformation.FullName;
+				recordFilePath = recordFile.FullName;
 				songInfo.recordFilePath = recordFilePath;
 				break;
 			}
