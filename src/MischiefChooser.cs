@@ -31,9 +31,7 @@ public class MischiefChooser : MonoBehaviour {
 
 	public void launchMischief()
 	{
-		int tmp = (int)(UnityEngine.Random.value * 100) % 2;
-
-		switch(tmp)
+		switch((int)(UnityEngine.Random.value * 100) % 2)
 		{
 			case 0:
 				mischief = GameConfig.Mischief.FADEAWAY;

@@ -95,7 +95,7 @@ public class Score : MonoBehaviour {
 				framesToUpdate = 20;
 				// The step is recomputed from the current display, so a hit during an ongoing
 				// count-up restarts the 20 ticks from wherever the display stands.
-				scoreToAdd = (int)( (realScore - nowDisplayScore) / 20 );
+				scoreToAdd = (realScore - nowDisplayScore) / 20;
 				ScoreCounter.instance.score += deltaScore;
 				switch(grading){
 				case Grader.gradeLevel.BAD : ScoreCounter.instance.bad_c++; break;
@@ -115,7 +115,7 @@ public class Score : MonoBehaviour {
 			{
 				realScore_P2 += deltaScore;
 				framesToUpdate_P2 = 20;
-				scoreToAdd_P2 = (int)( (realScore_P2 - nowDisplayScore_P2) / 20 );
+				scoreToAdd_P2 = (realScore_P2 - nowDisplayScore_P2) / 20;
 				ScoreCounter.instance.score_P2 += deltaScore;
 				switch(grading){
 				case Grader.gradeLevel.BAD : ScoreCounter.instance.bad_c_P2++; break;

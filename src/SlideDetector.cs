@@ -150,8 +150,7 @@ public class SlideDetector : MonoBehaviour
 
     private int[] generateSlidePath(int slidePathID, int fromNodeOrder, int numOfSlide)
     {
-        // ArrayList
-        System.Collections.ArrayList path = new System.Collections.ArrayList();
+        ArrayList path = new ArrayList();
         // The start node comes first, followed by numOfSlide more, so the result holds numOfSlide
         // + 1 nodes.
         path.Add(slidePathBank[slidePathID, fromNodeOrder]);
