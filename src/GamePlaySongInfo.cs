@@ -54,17 +54,17 @@ public class GamePlaySongInfo : MonoBehaviour {
 			
 			switch(difficultySelected)
 			{
-			case 0:
+			case (int)GameConfig.Difficulty.EASY:
 				oldRecord = songInfo.songRecord.userEasyMaxScore;
 				oldMaster = songInfo.songProfile.easyMaxScore;
 				oldFC = songInfo.songProfile.easyFullCombo;
 				break;
-			case 1:
+			case (int)GameConfig.Difficulty.NORMAL:
 				oldRecord = songInfo.songRecord.uerNormalMaxScore;
 				oldMaster = songInfo.songProfile.normalMaxScore;
 				oldFC = songInfo.songProfile.normalFullCombo;
 				break;
-			case 2:
+			case (int)GameConfig.Difficulty.HARD:
 				oldRecord = songInfo.songRecord.userHardMaxScore;
 				oldMaster = songInfo.songProfile.hardMaxScore;
 				oldFC = songInfo.songProfile.hardFullCombo;
@@ -118,13 +118,13 @@ public class GamePlaySongInfo : MonoBehaviour {
 		
 		switch(difficulty)
 		{
-			case 0:
+			case (int)GameConfig.Difficulty.EASY:
 				songInfo.songRecord.userEasyMaxScore = newMaxScoreRecord;
 			break;
-			case 1:
+			case (int)GameConfig.Difficulty.NORMAL:
 				songInfo.songRecord.uerNormalMaxScore = newMaxScoreRecord;
 			break;
-			case 2:
+			case (int)GameConfig.Difficulty.HARD:
 				songInfo.songRecord.userHardMaxScore = newMaxScoreRecord;
 			break;
 		}

@@ -31,15 +31,15 @@ public class Grader : MonoBehaviour {
 			return;
 		SongProfile songProfile = GamePlaySongInfo.Instance.songInfo.songProfile;
 		switch (GamePlaySongInfo.Instance.difficultySelected) {
-		case 0 :
+		case (int)GameConfig.Difficulty.EASY :
 			maxScore = songProfile.easyMaxScore;
 			fullCombo = songProfile.easyFullCombo;
 			break;
-		case 1 :
+		case (int)GameConfig.Difficulty.NORMAL :
 			maxScore = songProfile.normalMaxScore;
 			fullCombo = songProfile.normalFullCombo;
 			break;
-		case 2 :
+		case (int)GameConfig.Difficulty.HARD :
 			maxScore = songProfile.hardMaxScore;
 			fullCombo = songProfile.hardFullCombo;
 			break;

@@ -91,6 +91,6 @@ public class GradingAnimation : MonoBehaviour
 	{
 		reset();
 
-		spriteRenderer.sprite = sprites[6];
+		spriteRenderer.sprite = sprites[(int)Grader.gradeLevel.NONE];
 	}
 }

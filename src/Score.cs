@@ -32,13 +32,13 @@ public class Score : MonoBehaviour {
 		// Difficulty 0, 1 and 2 map to the easy, normal and hard maximums. Any other value leaves
 		// fullScore at 0.
 		switch (GamePlaySongInfo.Instance.difficultySelected) {
-		case  0 :
+		case (int)GameConfig.Difficulty.EASY :
 			fullScore = GamePlaySongInfo.Instance.songInfo.songProfile.easyMaxScore;
 			break;
-		case  1 :
+		case (int)GameConfig.Difficulty.NORMAL :
 			fullScore = GamePlaySongInfo.Instance.songInfo.songProfile.normalMaxScore;
 			break;
-		case  2 :
+		case (int)GameConfig.Difficulty.HARD :
 			fullScore = GamePlaySongInfo.Instance.songInfo.songProfile.hardMaxScore;
 			break;
 		}
