@@ -51,17 +51,17 @@ public class AnimationManager : MonoBehaviour
         }
     }
 
-    public void PlayAniamtion(string suffix)
+    public void PlayAniamtion(string clipName)
     {
         _accumTime = 0;
-        animationState = animation[suffix];
+        animationState = animation[clipName];
         animationState.weight = 1.0f;
         animationState.blendMode = AnimationBlendMode.Blend;
         animationState.wrapMode = WrapMode.Once;
         animationState.normalizedTime = 0.0f;
         animationState.enabled = true;
         isPlaying = true;
-        animationClipName = suffix;
+        animationClipName = clipName;
     }
 
     internal void OnAnimationCompleted()
